@@ -1,0 +1,13 @@
+using System;
+
+
+/// <summary>
+/// Vertical alignment options.
+/// </summary>
+[Serializable]
+public enum MarginVertical
+{
+    Top,
+    Bottom,
+    Center
+}
