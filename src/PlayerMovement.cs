@@ -56,6 +56,7 @@ public class PlayerMovement : MonoBehaviour {
 	public void Start ()
 	{
 		startPosition = transform.position;
+		startRotation = transform.rotation;
 		originalConstraints = rigidbody.constraints;
 		reset();
 	}
@@ -250,8 +251,6 @@ public class PlayerMovement : MonoBehaviour {
 		rigidbody.velocity = Vector3.zero;
 
 		transform.position = startPosition;
-		// startRotation is never assigned from the transform, so this always sets the default
-		// rotation.
 		transform.rotation = startRotation;
 
 		currentSlowDownEffect = 1;

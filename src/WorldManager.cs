@@ -102,12 +102,12 @@ public class WorldManager : MonoBehaviour {
 			int max = WorldsEnabledAtStart + (WorldsPerUnlock * currentlyUnlocked);
 
 			if(max > worlds.Length) max = worlds.Length;
-			// The pick starts at max minus 2 and covers maxWorlds minus 1 consecutive indices. For
-			// example, with max 5 and maxWorlds 5, the index is 3 to 6.
-			index = max - 3 + Random.Range(1,maxWorlds);
+			// The pick covers the maxWorlds minus 1 unlocked tiles just below max. For example, with
+			// max 5 and maxWorlds 5, the index is 1 to 4.
+			index = max - maxWorlds + Random.Range(1,maxWorlds);
 
 			// no more double worlds!
-			while(max > 2 && index == lastWorldIndex)  index = max - 3 + Random.Range(1,maxWorlds);
+			while(max > 2 && index == lastWorldIndex)  index = max - maxWorlds + Random.Range(1,maxWorlds);
 			lastWorldIndex = index;
 		}
 

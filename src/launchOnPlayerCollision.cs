@@ -31,14 +31,14 @@ public class launchOnPlayerCollision : MonoBehaviour
                 if (UnityEngine.Random.Range(0, 2) == 1)
                 {
                     // Every component is scaled by currentSlowDownEffect; a value of 0 gives no
-                    // push. Note force.x feeds the z axis here.
-                    rigidbody.AddForce(new Vector3(UnityEngine.Random.Range(XMin, XMax) * Game.instance.PlayerMovementScript.currentSlowDownEffect, force.y * Game.instance.PlayerMovementScript.currentSlowDownEffect, force.x * Game.instance.PlayerMovementScript.currentSlowDownEffect), ForceMode.Impulse);
+                    // push.
+                    rigidbody.AddForce(new Vector3(UnityEngine.Random.Range(XMin, XMax) * Game.instance.PlayerMovementScript.currentSlowDownEffect, force.y * Game.instance.PlayerMovementScript.currentSlowDownEffect, force.z * Game.instance.PlayerMovementScript.currentSlowDownEffect), ForceMode.Impulse);
                 }
                 else
                 {
                     // Mirrored side: Range(-XMin, -XMax), e.g. XMin 2, XMax 5 gives a value
                     // between -5 and -2.
-                    rigidbody.AddForce(new Vector3(UnityEngine.Random.Range(-XMin, -XMax) * Game.instance.PlayerMovementScript.currentSlowDownEffect, force.y * Game.instance.PlayerMovementScript.currentSlowDownEffect, force.x * Game.instance.PlayerMovementScript.currentSlowDownEffect), ForceMode.Impulse);
+                    rigidbody.AddForce(new Vector3(UnityEngine.Random.Range(-XMin, -XMax) * Game.instance.PlayerMovementScript.currentSlowDownEffect, force.y * Game.instance.PlayerMovementScript.currentSlowDownEffect, force.z * Game.instance.PlayerMovementScript.currentSlowDownEffect), ForceMode.Impulse);
                 }
             } else {
                 rigidbody.AddForce( force * Game.instance.PlayerMovementScript.currentSlowDownEffect, ForceMode.Impulse);

@@ -1,0 +1,29 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>The example's game, started from its scene 0 and played by commands, as a player would.</summary>
+static class Session {
+	/// <summary>Starts with these saved prefs ("points=40 unlocked=1") and stops at the menu of "t1".</summary>
+	public static void Boot(string savedPrefs = "", DeviceType device = DeviceType.Desktop) {
+		string prefs = Path.Combine(Path.GetTempPath(), "drive-" + Guid.NewGuid() + ".prefs");
+		File.WriteAllText(prefs, savedPrefs.Replace(' ', '\n'));
+		TotalPoints.shouldIUpdate = true;
+		UnityEngine.Random.seed = 7;
+		Host.Boot(prefs, device);
+	}
+
+	public static void Do(params string[] commands) {
+		foreach (var command in commands) Assert.Equal("", Host.Command(command));
+	}
+
+	public static GameObject Find(string name) => Engine.sceneObjects.First(g => g.name == name);
+	public static T Find<T>(string name) where T : Component => Find(name).GetComponent<T>();
+	public static Game Game => global::Game.instance;
+	public static Vector3 Car => Game.Player.position;
+	public static bool Logged(string text) => Engine.log.Any(line => line.Contains(text));
+}
