@@ -26,4 +26,20 @@ static class Session {
 	public static Game Game => global::Game.instance;
 	public static Vector3 Car => Game.Player.position;
 	public static bool Logged(string text) => Engine.log.Any(line => line.Contains(text));
+	public static WorldManager Worlds => Find<WorldManager>("WorldManager");
+
+	/// <summary>Lays tile k at the road's end with the designer's world decider, which then moves on to tile 5.</summary>
+	public static GameObject Lay(int k) {
+		Worlds.worldDeciderEnabled = true;
+		Worlds.worldDecider = Enumerable.Range(0, 7).Select(i => i == k).ToArray();
+		Worlds.addNewWorld();
+		Worlds.worldDecider = Enumerable.Range(0, 7).Select(i => i == 5).ToArray();
+		return Worlds.worlds[k];
+	}
+
+	/// <summary>Starts a run with car 0 and a tank that lasts.</summary>
+	public static void Drive() {
+		Do("click Play", "click StartGame", "run 1");
+		Game.fuelLevel = 100;
+	}
 }
