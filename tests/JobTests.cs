@@ -134,7 +134,7 @@ public class JobTests {
 		Assert.True(coin.transform.GetChild(0).localScale.x < 1);
 		Session.Do("run 30");
 		Assert.False(coin.gameObject.activeSelf);
-		while (Session.Car.z < 192) Session.Do("run 5");
+		Session.Until(() => Session.Car.z > 192);
 		Assert.True(Session.Game.fuelLevel > 9);
 	}
 
@@ -155,7 +155,7 @@ public class JobTests {
 	[Fact]
 	public void RunOver_AddsThePointsShowsTheNewCarAndRestartsFresh() {
 		Session.Boot("points=25");
-		Session.Do("click Play", "click StartGame", "run 150", "steer 1", "run 15", "steer 0", "run 70");
+		Session.Crash();
 		int distance = (int) Session.Car.z, coins = Session.Game.coinsCollected;
 		Session.Do("run 101");
 		Assert.Equal("Distance: " + distance, Session.Find<GUIText>("Distance").text);

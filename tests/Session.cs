@@ -37,6 +37,18 @@ static class Session {
 		return Worlds.worlds[k];
 	}
 
+	/// <summary>Starts a run with car 0 and steers it into the barrier on the starter tile.</summary>
+	public static void Crash() {
+		Do("click Play", "click StartGame", "run 150", "steer 1", "run 15", "steer 0", "run 70");
+		Assert.Equal(PlayState.Crashed, Game.currentState);
+	}
+
+	/// <summary>Runs frames until it is reached.</summary>
+	public static void Until(Func<bool> reached) {
+		for (int i = 0; i < 2000 && !reached(); i++) Do("run 1");
+		Assert.True(reached());
+	}
+
 	/// <summary>Starts a run with car 0 and a tank that lasts.</summary>
 	public static void Drive() {
 		Do("click Play", "click StartGame", "run 1");
