@@ -43,7 +43,6 @@ public sealed class GameObject : Object {
 		Attach(new Transform());
 		Engine.objects.Add(this);
 	}
-	public GameObject() : this("New Game Object") { }
 
 	public Transform transform => (Transform) components[0];
 	public bool activeSelf => active;
@@ -99,7 +98,6 @@ public class Component : Object {
 	public GameObject gameObject => owner;
 	public Transform transform => owner.transform;
 	public override string name { get => owner.name; set => owner.name = value; }
-	public string tag => owner.tag;
 	public bool CompareTag(string t) => owner.CompareTag(t);
 	public Component GetComponent(Type type) => owner.GetComponent(type);
 	public T GetComponent<T>() where T : Component => owner.GetComponent<T>();

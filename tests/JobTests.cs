@@ -209,5 +209,10 @@ public class JobTests {
 		Session.Do("menu Game Reset Points", "menu armGate(Clone) update", "menu armGate(Clone) extendArm");
 		Assert.Equal(0, PlayerPrefs.GetInt("points"));
 		Assert.Equal(90, Session.Find("arm").transform.localRotation.eulerAngles.y, 3);
+		Session.Lay(5);
+		Session.Do("run 1");
+		Assert.Equal(new Vector3(3, 0, 3).ToString(), Session.Find("board").transform.localPosition.ToString());
+		Assert.Equal(new Vector3(0, 0, 40).ToString(), Session.Find("menuRoad2").transform.position.ToString());
+		Assert.Equal(new Vector3(200, 456, 0).ToString(), Session.Find("MenuLogo").transform.position.ToString());
 	}
 }

@@ -10,7 +10,7 @@ using Xunit;
 static class Session {
 	/// <summary>Starts with these saved prefs ("points=40 unlocked=1") and stops at the menu of "t1".</summary>
 	public static void Boot(string savedPrefs = "", DeviceType device = DeviceType.Desktop) {
-		string prefs = Path.Combine(Path.GetTempPath(), "drive-" + Guid.NewGuid() + ".prefs");
+		string prefs = Path.Combine(Path.GetTempPath(), "drive-tests-" + Environment.ProcessId + ".prefs");
 		File.WriteAllText(prefs, savedPrefs.Replace(' ', '\n'));
 		TotalPoints.shouldIUpdate = true;
 		UnityEngine.Random.seed = 7;
