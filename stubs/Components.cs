@@ -82,8 +82,7 @@ public class Renderer : Behaviour {
 		get {
 			var filter = GetComponent<MeshFilter>();
 			Bounds mesh = filter != null && filter.sharedMesh != null ? filter.sharedMesh.bounds : default;
-			Vector3 size = Vector3.Scale(mesh.size, transform.lossyScale);
-			return new Bounds(transform.TransformPoint(mesh.center), new Vector3(MathF.Abs(size.x), MathF.Abs(size.y), MathF.Abs(size.z)));
+			return Bounds.InWorld(transform, mesh.center, mesh.size);
 		}
 	}
 }

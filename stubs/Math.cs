@@ -122,6 +122,11 @@ public struct Bounds {
 	public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
 	public Vector3 min => center - size / 2;
 	public Vector3 max => center + size / 2;
+	/// <summary>A local box of a transform as an axis-aligned box in the world.</summary>
+	internal static Bounds InWorld(Transform t, Vector3 center, Vector3 size) {
+		Vector3 s = Vector3.Scale(size, t.lossyScale);
+		return new Bounds(t.TransformPoint(center), new Vector3(MathF.Abs(s.x), MathF.Abs(s.y), MathF.Abs(s.z)));
+	}
 	public bool Contains(Vector3 p) => p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y && p.z >= min.z && p.z <= max.z;
 }
 }

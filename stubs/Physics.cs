@@ -67,12 +67,7 @@ public class Collider : Behaviour {
 
 public class BoxCollider : Collider {
 	public Vector3 center, size = Vector3.one;
-	public override Bounds bounds {
-		get {
-			Vector3 s = Vector3.Scale(size, transform.lossyScale);
-			return new Bounds(transform.TransformPoint(center), new Vector3(MathF.Abs(s.x), MathF.Abs(s.y), MathF.Abs(s.z)));
-		}
-	}
+	public override Bounds bounds => Bounds.InWorld(transform, center, size);
 }
 
 public struct ContactPoint {
@@ -92,11 +87,12 @@ public static class Physics {
 	static readonly Dictionary<(int, int), Contact> contacts = new Dictionary<(int, int), Contact>();
 
 	internal static void Clear() => contacts.Clear();
+	static IEnumerable<Collider> colliders => Engine.Live<Collider>().Where(c => c.enabled);
 
 	/// <summary>Meets the collider boxes that the ray starts outside of.</summary>
 	public static bool Raycast(Vector3 origin, Vector3 direction, float distance) {
 		Vector3 d = direction.normalized;
-		foreach (var c in Engine.Live<Collider>().Where(c => c.enabled)) {
+		foreach (var c in colliders) {
 			Bounds b = c.bounds;
 			if (b.Contains(origin)) continue;
 			float near = 0, far = distance;
@@ -116,11 +112,11 @@ public static class Physics {
 	/// <summary>Moves the bodies, then sends Enter, Stay and Exit for the boxes of a body that overlap.</summary>
 	internal static void Step(float dt) {
 		foreach (var body in Engine.Live<Rigidbody>().ToList()) body.Step(dt);
-		var colliders = Engine.Live<Collider>().Where(c => c.enabled).Select(c => (c, body: c.attachedRigidbody, box: c.bounds)).ToList();
+		var boxes = colliders.Select(c => (c, body: c.attachedRigidbody, box: c.bounds)).ToList();
 		foreach (var contact in contacts.Values) contact.seen = false;
 		var events = new List<(Contact, string)>();
-		foreach (var a in colliders.Where(a => a.body != null))
-			foreach (var b in colliders) {
+		foreach (var a in boxes.Where(a => a.body != null))
+			foreach (var b in boxes) {
 				if (b.body == a.body || b.body != null && b.c.id < a.c.id || !Overlap(a.box, b.box)) continue;
 				var key = (Math.Min(a.c.id, b.c.id), Math.Max(a.c.id, b.c.id));
 				bool trigger = a.c.isTrigger || b.c.isTrigger;

@@ -8,13 +8,7 @@ public class JobTests {
 
 	[Fact]
 	public void Boot_ShowsTheDevicesSplashAndStartsTheGameUnderTheSavedQuality() {
-		string splash = null;
-		Engine.onRendered = () => { if (Engine.sceneName == "Splash") splash = Host.Show(); };
-		try {
-			Session.Boot("quality=2", DeviceType.Handheld);
-		} finally {
-			Engine.onRendered = null;
-		}
+		string splash = Session.BootShowingSplash("quality=2", DeviceType.Handheld);
 		Assert.Contains("texture MobileSplash", splash);
 		Assert.DoesNotContain("WebSplash", splash);
 		Assert.Equal("t1", Engine.sceneName);

@@ -7,13 +7,7 @@ using Xunit;
 public class RuleTests {
 	[Fact]
 	public void Boot_OnADesktopWithNothingSavedShowsTheWebSplashAtQualityFourWithoutTouchButtons() {
-		string splash = null;
-		Engine.onRendered = () => { if (Engine.sceneName == "Splash") splash = Host.Show(); };
-		try {
-			Session.Boot();
-		} finally {
-			Engine.onRendered = null;
-		}
+		string splash = Session.BootShowingSplash();
 		Assert.Contains("texture WebSplash", splash);
 		Assert.DoesNotContain("MobileSplash", splash);
 		Assert.Equal(4, QualitySettings.GetQualityLevel());

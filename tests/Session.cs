@@ -17,6 +17,18 @@ static class Session {
 		Host.Boot(prefs, device);
 	}
 
+	/// <summary>Boots as Boot does; returns what the screen showed in the splash scene.</summary>
+	public static string BootShowingSplash(string savedPrefs = "", DeviceType device = DeviceType.Desktop) {
+		string splash = null;
+		Engine.onRendered = () => { if (Engine.sceneName == "Splash") splash = Host.Show(); };
+		try {
+			Boot(savedPrefs, device);
+		} finally {
+			Engine.onRendered = null;
+		}
+		return splash;
+	}
+
 	public static void Do(params string[] commands) {
 		foreach (var command in commands) Assert.Equal("", Host.Command(command));
 	}
