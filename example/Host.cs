@@ -10,7 +10,7 @@ using UnityEngine;
 /// (and, with menu, a designer in the editor) would.
 /// </summary>
 public static class Host {
-	public const string Usage = "commands: click NAME | tap X Y | touch [X Y] | steer -1|0|1 | run N | show | menu NAME ITEM | quit";
+	public const string Usage = "commands: click NAME | tap X Y | touch [X Y] | steer -1|0|1 | run N [SECONDS] | show | look NAME | menu NAME ITEM | quit";
 
 	/// <summary>Loads scene 0 with the prefs of that file and plays until the game's first frame.</summary>
 	public static void Boot(string prefsPath, DeviceType device) {
@@ -46,9 +46,12 @@ public static class Host {
 					Input.horizontal = Math.Clamp(Number(words[1]), -1, 1);
 					return "";
 				case "run":
-					Run(int.Parse(words[1]));
+					Run(int.Parse(words[1]), words.Length > 2 ? Number(words[2]) : 0.02f);
 					return "";
 				case "show": return Show();
+				case "look":
+					var found = Engine.sceneObjects.Where(g => g.name == words[1] || g.name == words[1] + "(Clone)").ToList();
+					return found.Any() ? string.Join("\n", found.Select(Look)) : "no object named " + words[1];
 				case "menu":
 					GameObject owner = Find(words[1]);
 					if (owner == null) return "no object named " + words[1];
@@ -66,7 +69,9 @@ public static class Host {
 
 	static float Number(string word) => float.Parse(word, CultureInfo.InvariantCulture);
 
-	static void Run(int frames) {
+	/// <summary>Plays that many frames of that length in seconds.</summary>
+	static void Run(int frames, float frameLength = 0.02f) {
+		Engine.frameLength = frameLength;
 		for (int i = 0; i < frames && Engine.running; i++) {
 			string before = Engine.sceneName;
 			Engine.Frame();
@@ -106,6 +111,10 @@ public static class Host {
 		text.Append("\n  cameras on: " + string.Join(", ", shown.SelectMany(g => g.GetComponents<Camera>()).Where(c => c.enabled).Select(c => c.name)));
 		var animations = shown.SelectMany(g => g.GetComponents<Animation>()).Where(a => a.playing != null);
 		if (animations.Any()) text.Append("\n  animations: " + string.Join(", ", animations.Select(a => a.name + " " + a.playing)));
+		var sounds = shown.SelectMany(g => g.GetComponents<AudioSource>()).Where(a => a.isPlaying);
+		if (sounds.Any()) text.Append("\n  sounds: " + string.Join(", ", sounds.Select(a => a.name + ":" + a.clip.name)));
+		var effects = shown.SelectMany(g => g.GetComponents<ParticleSystem>()).Where(p => p.isPlaying);
+		if (effects.Any()) text.Append("\n  effects: " + string.Join(", ", effects.Select(p => (p.transform.parent ?? p.transform).name + " " + p.name)));
 		if (game != null && game.CarChooserScript.CurrentCarModel != null) {
 			var model = game.CarChooserScript.CurrentCarModel.GetComponent<CarModel>();
 			text.Append($"\n  garage car {game.CarChooserScript.currentCar} in {model.allRenderer[0].material.name}, unlocked {game.CarChooserScript.isUnlocked()}");
@@ -113,5 +122,14 @@ public static class Host {
 		text.Append("\n  prefs: " + string.Join(" ", PlayerPrefs.all.Select(p => p.Key + "=" + p.Value)));
 		text.Append($"\n  quality {QualitySettings.GetQualityLevel()} ({QualitySettings.names[QualitySettings.GetQualityLevel()]})");
 		return text.ToString();
+	}
+
+	/// <summary>Whether the object is active, where it stands and how it turns, its renderer and its body's velocity.</summary>
+	static string Look(GameObject g) {
+		string line = $"{g.name}: {(g.activeInHierarchy ? "active" : "inactive")}, at {g.transform.position}, rotation {g.transform.rotation.eulerAngles}";
+		Renderer renderer = g.GetComponent<Renderer>();
+		if (renderer != null) line += $", renderer {(renderer.enabled ? "on" : "off")} in {renderer.material.name}";
+		if (g.rigidbody != null) line += $", velocity {g.rigidbody.velocity}";
+		return line;
 	}
 }

@@ -173,8 +173,7 @@ public class JobTests {
 	public void FrameRate_SlowFramesLowerTheQualityAndTheFigureShows() {
 		Session.Boot();
 		Session.Drive();
-		Engine.frameLength = 0.05f;
-		Session.Do("run 230");
+		Session.Do("run 230 0.05");
 		Assert.Equal(3, QualitySettings.GetQualityLevel());
 		Assert.Equal(3, Session.Game.qualityLevel);
 		Assert.Equal("20.00", Session.Find<GUIText>("FPS").text);

@@ -258,8 +258,7 @@ public class RuleTests {
 		Session.Boot();
 		Session.Find<FPS>("FPS").enableSmartFPS = false;
 		Session.Drive();
-		Engine.frameLength = 0.05f;
-		Session.Do("run 230");
+		Session.Do("run 230 0.05");
 		Assert.Equal(4, QualitySettings.GetQualityLevel());
 		Assert.True(Session.Logged("GenerikDriver,FPS-Worlds,Garage,20"));
 	}
