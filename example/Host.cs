@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
@@ -100,21 +101,22 @@ public static class Host {
 		if (game != null)
 			text.Append($", state {game.currentState}, world {game.currentWorld}, coins {game.coinsCollected}, fuel {game.fuelLevel:0.0}/{game.fuelTank:0.0}, car at {game.Player.position}");
 		var shown = Engine.sceneObjects.Where(g => g.activeInHierarchy).ToList();
-		foreach (var t in shown.SelectMany(g => g.GetComponents<GUIText>()).Where(t => t.enabled && t.text != ""))
+		IEnumerable<T> All<T>() where T : Component => shown.SelectMany(g => g.GetComponents<T>());
+		void List(string label, IEnumerable<string> items) {
+			if (items.Any()) text.Append($"\n  {label}: " + string.Join(", ", items));
+		}
+		foreach (var t in All<GUIText>().Where(t => t.enabled && t.text != ""))
 			text.Append($"\n  text {t.name} \"{t.text.Replace("\n", " ")}\" at {t.screenRect}");
-		foreach (var t in shown.SelectMany(g => g.GetComponents<GUITexture>()).Where(t => t.enabled && t.texture != null && t.color.a > 0))
+		foreach (var t in All<GUITexture>().Where(t => t.enabled && t.texture != null && t.color.a > 0))
 			text.Append($"\n  texture {t.texture.name} at {t.screenRect}");
-		foreach (var m in shown.SelectMany(g => g.GetComponents<TextMesh>()).Where(m => m.text != ""))
+		foreach (var m in All<TextMesh>().Where(m => m.text != ""))
 			text.Append($"\n  3D text {m.name} \"{m.text.Replace("\n", " ")}\"");
 		foreach (var (rect, image) in GUI.drawn)
 			text.Append($"\n  drawn {image.name} at {rect}");
-		text.Append("\n  cameras on: " + string.Join(", ", shown.SelectMany(g => g.GetComponents<Camera>()).Where(c => c.enabled).Select(c => c.name)));
-		var animations = shown.SelectMany(g => g.GetComponents<Animation>()).Where(a => a.playing != null);
-		if (animations.Any()) text.Append("\n  animations: " + string.Join(", ", animations.Select(a => a.name + " " + a.playing)));
-		var sounds = shown.SelectMany(g => g.GetComponents<AudioSource>()).Where(a => a.isPlaying);
-		if (sounds.Any()) text.Append("\n  sounds: " + string.Join(", ", sounds.Select(a => a.name + ":" + a.clip.name)));
-		var effects = shown.SelectMany(g => g.GetComponents<ParticleSystem>()).Where(p => p.isPlaying);
-		if (effects.Any()) text.Append("\n  effects: " + string.Join(", ", effects.Select(p => (p.transform.parent ?? p.transform).name + " " + p.name)));
+		text.Append("\n  cameras on: " + string.Join(", ", All<Camera>().Where(c => c.enabled).Select(c => c.name)));
+		List("animations", All<Animation>().Where(a => a.playing != null).Select(a => a.name + " " + a.playing));
+		List("sounds", All<AudioSource>().Where(a => a.isPlaying).Select(a => a.name + ":" + a.clip.name));
+		List("effects", All<ParticleSystem>().Where(p => p.isPlaying).Select(p => (p.transform.parent ?? p.transform).name + " " + p.name));
 		if (game != null && game.CarChooserScript.CurrentCarModel != null) {
 			var model = game.CarChooserScript.CurrentCarModel.GetComponent<CarModel>();
 			text.Append($"\n  garage car {game.CarChooserScript.currentCar} in {model.allRenderer[0].material.name}, unlocked {game.CarChooserScript.isUnlocked()}");

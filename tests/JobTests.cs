@@ -65,9 +65,9 @@ public class JobTests {
 		Session.Do("click Play");
 		CarChooser chooser = Session.Game.CarChooserScript;
 		Assert.Equal(1, chooser.currentCar);
-		Assert.Equal("car1", chooser.CurrentCarModel.GetComponent<CarModel>().allRenderer[0].material.name);
+		Assert.Equal("car1", Session.CarModel.allRenderer[0].material.name);
 		Session.Do("click CarRight");
-		Assert.Equal("black", chooser.CurrentCarModel.GetComponent<CarModel>().allRenderer[0].material.name);
+		Assert.Equal("black", Session.CarModel.allRenderer[0].material.name);
 		Assert.Equal("80", Session.Find<TextMesh>("PointsNeededForUnlock").text);
 		Session.Do("click CarLeft", "click CarLeft", "click CarLeft");
 		Assert.Equal(5, chooser.currentCar);
@@ -109,7 +109,7 @@ public class JobTests {
 	public void EndlessRoad_LaysATileAheadAndHidesThePassedOne() {
 		Session.Boot();
 		Session.Do("click Play", "click StartGame", "run 100");
-		WorldManager manager = Session.Find<WorldManager>("WorldManager");
+		WorldManager manager = Session.Worlds;
 		GameObject ahead = manager.worlds.Single(w => w.activeSelf && w.transform.position.z == 120);
 		Assert.InRange(System.Array.IndexOf(manager.worlds, ahead), 1, 4);
 		Session.Do("run 300");
@@ -141,7 +141,7 @@ public class JobTests {
 		Assert.InRange(System.Math.Abs(cone.velocity.x), 2, 5);
 		Session.Do("steer 1", "run 15", "steer 0", "run 70");
 		Assert.Equal(PlayState.Crashed, Session.Game.currentState);
-		CarModel car = Session.Game.CarChooserScript.CurrentCarModel.GetComponent<CarModel>();
+		CarModel car = Session.CarModel;
 		Assert.Equal((true, true, false), (car.Fire.isPlaying, car.CrashAudio.isPlaying, car.EngineAudio.isPlaying));
 		Assert.True(Session.Car.y > 0.5f);
 	}

@@ -52,7 +52,7 @@ public class RuleTests {
 		Session.Do("run 2");
 		Assert.Equal((PlayState.Rolling, 0f), (Session.Game.currentState, Session.Game.fuelLevel));
 		Session.Until(() => Session.Game.isOutOfFuel());
-		CarModel car = Session.Game.CarChooserScript.CurrentCarModel.GetComponent<CarModel>();
+		CarModel car = Session.CarModel;
 		Assert.False(car.EngineAudio.isPlaying || car.Smoker.isPlaying);
 		float z = Session.Car.z;
 		Session.Do("run 10");
@@ -195,7 +195,7 @@ public class RuleTests {
 		Assert.True(truck.transform.position.z > truckZ);
 		Session.Until(() => Session.Car.z > 208);
 		Assert.True(tile.GetComponentsInChildren<CatBox>()[0].audio.isPlaying);
-		Assert.True(Session.Game.CarChooserScript.CurrentCarModel.GetComponent<CarModel>().Sparkles.isPlaying);
+		Assert.True(Session.CarModel.Sparkles.isPlaying);
 	}
 
 	[Fact]

@@ -37,6 +37,8 @@ static class Session {
 	public static T Find<T>(string name) where T : Component => Find(name).GetComponent<T>();
 	public static Game Game => global::Game.instance;
 	public static Vector3 Car => Game.Player.position;
+	/// <summary>The chosen car's model, which the run drives.</summary>
+	public static CarModel CarModel => Game.CarChooserScript.CurrentCarModel.GetComponent<CarModel>();
 	public static bool Logged(string text) => Engine.log.Any(line => line.Contains(text));
 	public static WorldManager Worlds => Find<WorldManager>("WorldManager");
 
