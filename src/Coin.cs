@@ -61,9 +61,9 @@ public class Coin : MonoBehaviour {
 		if(Coin.qualityLevel > 3) {
 			// Random yaw so neighbouring coins don't all face the same way.
 			this.model = (Transform) Transform.Instantiate(this.prefab, this.transform.position, Quaternion.Euler(0, (float) UnityEngine.Random.Range(0, 360), 0));
-			// A negative start delays the first flip by up to jumpTime, so coins don't bob in
-			// sync.
-			this.timerForJumps = -UnityEngine.Random.Range(0, this.jumpTime);
+			// Starting the half-cycle up to jumpTime before now gives each coin its own phase, so
+			// coins don't bob in sync.
+			this.timerForJumps = Time.time - UnityEngine.Random.Range(0, this.jumpTime);
 			this.normHeight = this.transform.position.y;
 		} else {
 			this.model = (Transform) Transform.Instantiate(this.prefabFast, this.transform.position, Quaternion.Euler(0, (float) UnityEngine.Random.Range(0, 360), 0));
@@ -81,8 +81,8 @@ public class Coin : MonoBehaviour {
 		}
 		this.wasHit = false;
 		// The roll is repeated on every enable. Range(0, 100) gives 0..99, so with 30 the values
-		// 0..30 keep the coin (31 of 100).
-		if(UnityEngine.Random.Range(0, 100) > this.probabilityInPercent) {
+		// 0..29 keep the coin (30 of 100).
+		if(UnityEngine.Random.Range(0, 100) >= this.probabilityInPercent) {
 			this.gameObject.SetActive(false);
 		}
 	}

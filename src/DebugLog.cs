@@ -3,7 +3,7 @@ using UnityEngine;
 public class DebugLog : MonoBehaviour {
 	public virtual void Start () {
 		// Removes this overlay from release builds.
-		if (!Debug.isDebugBuild) Destroy (this);
+		if (!Debug.isDebugBuild) { Destroy (guiText); Destroy (this); }
 	}
 	
 	public virtual void Update () {

@@ -79,7 +79,7 @@ public class PlayerMovement : MonoBehaviour {
 			// it's else forward
 			rigidbody.MovePosition(new Vector3(rigidbody.position.x,rigidbody.position.y,rigidbody.position.z + velocity *Time.deltaTime));
 
-			if( showDebugLines ){ 
+			if( showDebugLines && GroundTester != null ){ 
 				Debug.DrawLine(GroundTester.position, GroundTester.position + -Vector3.up * distToGround, Color.red);
 				Debug.DrawLine(GroundTester.position, GroundTester.position + -Vector3.right * 2, Color.blue);
 				Debug.DrawLine(GroundTester.position, GroundTester.position + Vector3.right * 2, Color.blue);

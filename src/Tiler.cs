@@ -94,8 +94,8 @@ public class Tiler : MonoBehaviour {
 	}
 	
 	public virtual void setSizeOnReleaseMe(){
-		// Uses the full width, not the overlapped spacing, so the length exceeds the placed extent
-		// by tiles times widthDecreaser.
-		worldData.length = size.x*tiles;
+		// Uses the overlapped spacing that createWorld places the tiles with, so the next world
+		// overlaps this one as its own tiles do.
+		worldData.length = (size.x-widthDecreaser)*tiles;
 	}
 }

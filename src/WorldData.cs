@@ -19,9 +19,9 @@ public class WorldData : MonoBehaviour {
 	[ContextMenu ("Update WorldData")]
 	public void UpdateWorldData ()
 	{
-		// The name is copied from the transform only when it is unset or edited, so a name given
-		// on the transform is picked up again on the next update.
-		if(worldName == null || oldWorldName != worldName) { worldName = transform.name; oldWorldName = worldName; }
+		// The name is copied from the transform only when it is unset or the transform was renamed,
+		// so a name given on the transform is picked up again on the next update.
+		if(worldName == null || oldWorldName != transform.name) { worldName = transform.name; oldWorldName = worldName; }
 		// A collider that exists but is not flagged as set is treated as stale and removed at
 		// once, because this runs in the editor.
 		if(nextWorldCollider != null && !colliderIsSet) {
@@ -43,5 +43,7 @@ public class WorldData : MonoBehaviour {
 			script.worldName = worldName;
 			colliderIsSet = true;
 		}
+		// A trigger kept from an earlier update takes the current name as well.
+		((setCurrentLevel)nextWorldCollider.GetComponent(typeof(setCurrentLevel))).worldName = worldName;
 	}
 }

@@ -60,7 +60,8 @@ public class WorldManager : MonoBehaviour {
 	[ContextMenu ("Update Testing Array")]
 	public void UpdateTestingArray () {
 		worldDecider = new bool[worlds.Length];
-		// Every flag starts false; at least one must be set true before checkWorldDecider runs.
+		// Every flag starts false; at least one past the starter slot must be set true before
+		// checkWorldDecider runs.
 		lastIndex = worldDecider.Length;
 	}	
 
@@ -167,10 +168,10 @@ public class WorldManager : MonoBehaviour {
 		// This is checked once at start. If no flag is true, the decider is switched off, so the
 		// random loop in addNewWorld cannot wait forever.
 		if(worldDeciderEnabled) {
-			// Only worlds with a true flag count; the starter slot at index 0 can pass this check
-			// even though addNewWorld never picks index 0.
+			// Only worlds with a true flag count, from index 1 on: addNewWorld never picks the
+			// starter slot at index 0.
 			if(!correctWorldDecider) {
-				for(int i = 0; i < worldDecider.Length; i++){
+				for(int i = 1; i < worldDecider.Length; i++){
 					if(worldDecider[i]) {
 						correctWorldDecider = true;
 						// we just want to pass this check.

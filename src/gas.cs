@@ -18,9 +18,9 @@ public class gas : MonoBehaviour {
 	
 	
 	void  OnEnable (){
-		// Random.Range(0, 100) with ints returns 0 to 99, so 0 percent still spawns about one in a
-		// hundred; 100 or more always spawns.
-		if (Random.Range(0, 100) <= probabilityInPercent) {
+		// Random.Range(0, 100) with ints returns 0 to 99, so 0 percent never spawns and 100 or more
+		// always spawns.
+		if (Random.Range(0, 100) < probabilityInPercent) {
 			// random rotation
 			int rotY = Random.Range(0, 360);
 			Vector3 startAngles = transform.rotation.eulerAngles;
@@ -29,9 +29,9 @@ public class gas : MonoBehaviour {
 		
 			if (model != null) model.localScale = Vector3.one;
 			wasHit = false;
-			// Negative start offset desynchronises the bob phase between pickups, so the first
-			// half-cycle runs longer by up to jumpTime.
-			timerForJumps = - Random.Range(0f, jumpTime);
+			// Starting the half-cycle up to jumpTime before now desynchronises the bob phase
+			// between pickups.
+			timerForJumps = Time.time - Random.Range(0f, jumpTime);
 			normHeight = transform.position.y;
 		}
 		else gameObject.SetActive(false);
@@ -92,7 +92,7 @@ public class gas : MonoBehaviour {
 	
 	
 	void  OnTriggerEnter ( Collider collision  ){
-		if (collision.CompareTag("Player")) {
+		if (!wasHit && collision.CompareTag("Player")) {
 			Game.instance.fillFuel();
 			oldPosition = transform.position;
 			Explode();

@@ -123,12 +123,13 @@ public class RuleTests {
 	}
 
 	[Fact]
-	public void WorldDecider_PicksOnlyFlaggedTilesAndIsSwitchedOffWithoutFlags() {
+	public void WorldDecider_PicksOnlyFlaggedTilesAndIsSwitchedOffWithOnlyTheStarterFlagged() {
 		Session.Boot();
 		WorldManager manager = Session.Worlds;
 		Session.Lay(3);
 		Assert.Equal((true, 120f), (manager.worlds[3].activeSelf, manager.worlds[3].transform.position.z));
 		manager.worldDecider = new bool[7];
+		manager.worldDecider[0] = true;
 		manager.checkWorldDecider();
 		Assert.False(manager.worldDeciderEnabled);
 	}
@@ -138,7 +139,7 @@ public class RuleTests {
 		Session.Boot();
 		GameObject starter = Session.Worlds.worlds[0];
 		var coins = starter.GetComponentsInChildren<Coin>();
-		foreach (var c in coins) c.probabilityInPercent = 99;
+		foreach (var c in coins) c.probabilityInPercent = 100;
 		Session.Drive();
 		Session.Until(() => Session.Car.z > 85);
 		Assert.False(Session.Find("tree(Clone)").activeSelf);
@@ -165,7 +166,7 @@ public class RuleTests {
 		Coin coin = Session.Worlds.worlds[1].GetComponentsInChildren<Coin>()[0];
 		gas gas = Session.Worlds.worlds[1].GetComponentsInChildren<gas>()[0];
 		Assert.InRange(Spawned(coin, 30), 60, 130);
-		Assert.Equal((0, 300, 300, 0), (Spawned(coin, -1), Spawned(coin, 99), Spawned(gas, 99), Spawned(gas, -1)));
+		Assert.Equal((0, 300, 300, 0), (Spawned(coin, 0), Spawned(coin, 100), Spawned(gas, 100), Spawned(gas, 0)));
 		Session.Drive();
 		Collider car = Session.Game.Player.Find("collider").GetComponent<Collider>();
 		Engine.SendMessage(coin.gameObject, "OnTriggerEnter", car);
