@@ -53,16 +53,14 @@ public partial class CrashGUI : MonoBehaviour {
 	}
 
 	public virtual void Start () {
-		var gui = this;
 		this.pointsCounter = 0;
 		this.distanceCounter = 0;
 		this.coinsSpeedModifier = 0;
 		this.distanceSpeedModifier = 0;
-		gui.hide();
+		this.hide();
 	}
 	
 	public virtual void Update () {
-		var gui = this;
 		// isWorking blocks re-entry until hide() runs, and hasSaved blocks a second save until
 		// reset().
 		if(!this.isWorking && !this.hasCrashed) {
@@ -70,12 +68,12 @@ public partial class CrashGUI : MonoBehaviour {
 				this.isWorking = true;
 				// The coroutine sets hasCrashed after two delays, and that starts the counting
 				// phase below.
-				StartCoroutine(gui.showPointsWithLag());
+				StartCoroutine(this.showPointsWithLag());
 				this.pointsCounter = Game.instance.coinsCollected;
 				this.distanceCounter = UnityBuiltins.parseInt(Game.instance.Player.position.z);
-				this.distance.text = (((string)"Distance: " + this.distanceCounter));
-				this.points.text = (((string)"Coins: " + this.pointsCounter));
-				gui.updateDeathScreen();
+				this.distance.text = "Distance: " + this.distanceCounter;
+				this.points.text = "Coins: " + this.pointsCounter;
+				this.updateDeathScreen();
 				if(!this.hasSaved) {
 					if(Game.instance.isCrashed()) {
 						Game.instance.logEvent("deathBy", "Crash", 0);
@@ -98,47 +96,41 @@ public partial class CrashGUI : MonoBehaviour {
 		}
 		if(this.hasCrashed && !Game.instance.isCrashed() && Game.instance == null) {
 			this.hasCrashed = false;
-			gui.hide();
+			this.hide();
 		}
 		// Counting phase: counters drain each frame until both reach zero.
 		if(this.hasCrashed) {
-			gui.updateDeathScreen();
+			this.updateDeathScreen();
 			if(!this.hasUpdatedValues) {
-				gui.updateValues();
+				this.updateValues();
 			}
 			if(!this.levelBar.enabled) {
 				this.levelBar.enabled = true;
 			}
-			Touch touch;
-			int index = 0;
-			Touch[] touches = Input.touches;
-			int count = touches.Length;
-			while (index < count) {
-				touch = touches[index];
+			foreach (Touch touch in Input.touches) {
     			// Buttons react only once enabled, which happens after counting finishes.
     			if(this.restartText.enabled && this.restartText.HitTest(touch.position)) {
     				this.hasCrashed = false;
-					gui.hide();
-					gui.Restart();
+					this.hide();
+					this.Restart();
     			}
 				if(this.backText.enabled && this.backText.HitTest(touch.position)) {
 					this.hasCrashed = false;
-					gui.hide();
-					gui.Back();
+					this.hide();
+					this.Back();
 				}
-				index++;
 			}
 			// on android or for testing in the editor
 			if(Input.GetMouseButtonDown(0)) {
 				if(this.restartText.enabled && this.restartText.HitTest(Input.mousePosition)) {
 					this.hasCrashed = false;
-					gui.hide();
-					gui.Restart();
+					this.hide();
+					this.Restart();
 				}
 				if(this.backText.enabled && this.backText.HitTest(Input.mousePosition)) {
 					this.hasCrashed = false;
-					gui.hide();
-					gui.Back();
+					this.hide();
+					this.Back();
 				}
 			}
 		}
@@ -161,9 +153,8 @@ public partial class CrashGUI : MonoBehaviour {
 		this.levelBar.enabled = false;
 		this.background.enabled = false;
 		// The overlay goes back to fully transparent, and updateDeathScreen fades it in again.
-		int alpha = 0;
 		var color = this.DeathScreen.color;
-		color.a = alpha;
+		color.a = 0;
 		this.DeathScreen.color = color;
 	}
 	
@@ -185,16 +176,13 @@ public partial class CrashGUI : MonoBehaviour {
 	private void updateDeathScreen () {
 		// Alpha rises 0.01 per frame until it reaches 0.4, about 40 frames from transparent.
 		if(!(this.DeathScreen.color.a >= 0.4f)) {
-			float newAlpha;
-			newAlpha = this.DeathScreen.color.a + 0.01f;
 			var color = this.DeathScreen.color;
-			color.a = newAlpha;
+			color.a += 0.01f;
 			this.DeathScreen.color = color;
 		}
 	}
 	
 	private void updateValues () {
-		var gui = this;
 		// Steps per frame scale with the totals, so long runs drain in similar time. For example,
 		// 250 coins give 2 per frame, and under 100 give 1.
 		if(this.coinsSpeedModifier == 0 && Game.instance.coinsCollected != 0) {
@@ -212,30 +200,26 @@ public partial class CrashGUI : MonoBehaviour {
 				}
 			}
 		}
-		int index = 0;
-		for (; index < this.coinsSpeedModifier; index++) {
+		for (int index = 0; index < this.coinsSpeedModifier; index++) {
 			if(this.pointsCounter > 0) {
 				this.pointsCounter--;
 			} else {
 				break;
 			}
 		}
-		index = 0;
-		for (; index < this.distanceSpeedModifier; index++) {
+		for (int index = 0; index < this.distanceSpeedModifier; index++) {
 			if(this.distanceCounter > 0) {
 				this.distanceCounter--;
 			} else {
 				break;
 			}
 		}
-		int level;
 		// Once both counters are empty, the level is computed a single time from the saved total.
 		if(this.pointsCounter == 0 && this.distanceCounter == 0) {
 			if(!this.hasUpdatedValues) {
-				level = 0;
-				index = 0;
+				int level = 0;
 				// level becomes the last index whose threshold the saved total strictly exceeds.
-				for (; index < Game.instance.GamePoints.Length; index++) {
+				for (int index = 0; index < Game.instance.GamePoints.Length; index++) {
 					if(PlayerPrefs.GetInt("points") > Game.instance.GamePoints[index]) {
 						level = index;
 					}
@@ -246,21 +230,21 @@ public partial class CrashGUI : MonoBehaviour {
 				if(level > PlayerPrefs.GetInt("unlocked")) {
 					PlayerPrefs.SetInt("unlocked", level);
 					PlayerPrefs.Save();
-					StartCoroutine(gui.showEvent());
+					StartCoroutine(this.showEvent());
 				} else {
-					StartCoroutine(gui.showButtonsWithLag());
+					StartCoroutine(this.showButtonsWithLag());
 				}
 			}
 		} else {
 			// Pitch falls from 2 when counting starts toward 1 as the counters empty.
-			this.audio.pitch = map((float) (this.pointsCounter + this.distanceCounter), 0, (float)(Game.instance.coinsCollected + UnityBuiltins.parseInt(Game.instance.Player.position.z)), 1, 2);
+			this.audio.pitch = map(this.pointsCounter + this.distanceCounter, 0, Game.instance.coinsCollected + UnityBuiltins.parseInt(Game.instance.Player.position.z), 1, 2);
 			if(!this.audio.isPlaying) {
 				this.audio.Play();
 			}
 		}
 		// Shows points counted so far. For example, 38 total with 10 coins and 100 distance left
 		// gives 38 − 20 = 18.
-		this.levelBar.text = (((Game.instance.coinsCollected + (UnityBuiltins.parseInt(Game.instance.Player.position.z) / 10)) - ((this.pointsCounter + (this.distanceCounter / 10)))) + "");
+		this.levelBar.text = (Game.instance.coinsCollected + UnityBuiltins.parseInt(Game.instance.Player.position.z) / 10 - (this.pointsCounter + this.distanceCounter / 10)) + "";
 	}
 	
 	private void Restart () {
