@@ -82,14 +82,8 @@ public class CarModel : MonoBehaviour {
 	/// Every renderer in allRenderer gets the same material. An empty array changes nothing.
 	/// </summary>
 	public virtual void setMaterial ( Material mat  )  {
-		Renderer rend;
-		int index = 0;
-		Renderer[] renderers = this.allRenderer;
-		int count = renderers.Length;
-		while (index < count) {
-			rend = renderers[index];
+		foreach (Renderer rend in this.allRenderer) {
 			rend.material = mat;
-			index++;
 		}
 	}
 	

@@ -60,13 +60,13 @@ public class Coin : MonoBehaviour {
 		}
 		if(Coin.qualityLevel > 3) {
 			// Random yaw so neighbouring coins don't all face the same way.
-			this.model = (Transform) Transform.Instantiate(this.prefab, this.transform.position, Quaternion.Euler(0, (float) UnityEngine.Random.Range(0, 360), 0));
+			this.model = (Transform) Transform.Instantiate(this.prefab, this.transform.position, Quaternion.Euler(0, UnityEngine.Random.Range(0, 360), 0));
 			// Starting the half-cycle up to jumpTime before now gives each coin its own phase, so
 			// coins don't bob in sync.
 			this.timerForJumps = Time.time - UnityEngine.Random.Range(0, this.jumpTime);
 			this.normHeight = this.transform.position.y;
 		} else {
-			this.model = (Transform) Transform.Instantiate(this.prefabFast, this.transform.position, Quaternion.Euler(0, (float) UnityEngine.Random.Range(0, 360), 0));
+			this.model = (Transform) Transform.Instantiate(this.prefabFast, this.transform.position, Quaternion.Euler(0, UnityEngine.Random.Range(0, 360), 0));
 		}
 		// Parenting makes the model follow the coin and get disabled with it.
 		this.model.parent = this.transform;
@@ -88,26 +88,21 @@ public class Coin : MonoBehaviour {
 	}
 	
 	public virtual void Update () {
-		var coin = this;
 		// The coin turns off once it is more than longGone (20) units behind the player, or once
 		// the post-hit fraction passes 1.
-		if(coin.isLongGone() || this.wasHit && ((Time.time - this.timeWhenHit) * this.moveSpeed > 1)) {
+		if(this.isLongGone() || this.wasHit && ((Time.time - this.timeWhenHit) * this.moveSpeed > 1)) {
 			this.gameObject.SetActive(false);
 		}
 		// Only coins ahead of the player are checked against Coin.far (70). Coins behind keep
 		// animating.
-		if(!coin.isTooFarAway() && Coin.qualityLevel > 3) {
-			var rotation = this.transform.rotation;
-			var euler = rotation.eulerAngles;
+		if(!this.isTooFarAway() && Coin.qualityLevel > 3) {
+			var euler = this.transform.rotation.eulerAngles;
 			euler.y += this.rotationSpeed;
-			rotation.eulerAngles = euler;
-			this.transform.rotation = rotation;
+			this.transform.rotation = Quaternion.Euler(euler);
 			if(this.transform.rotation.eulerAngles.y > 360) {
-				var wrappedRotation = this.transform.rotation;
-				var wrappedEuler = wrappedRotation.eulerAngles;
+				var wrappedEuler = this.transform.rotation.eulerAngles;
 				wrappedEuler.y -= 360;
-				wrappedRotation.eulerAngles = wrappedEuler;
-				this.transform.rotation = wrappedRotation;
+				this.transform.rotation = Quaternion.Euler(wrappedEuler);
 			}
 			if(!this.wasHit) {
 				// Direction flips every jumpTime, and each half runs its lerp fraction from 0 to
@@ -117,16 +112,12 @@ public class Coin : MonoBehaviour {
 					this.timerForJumps = Time.time;
 				}
 				if(this.up) {
-					float risingHeight;
-					risingHeight = Mathf.Lerp(this.normHeight, this.normHeight + this.jumpheight, ((Time.time - this.timerForJumps) / this.jumpTime));
 					var risingPosition = this.transform.position;
-					risingPosition.y = risingHeight;
+					risingPosition.y = Mathf.Lerp(this.normHeight, this.normHeight + this.jumpheight, ((Time.time - this.timerForJumps) / this.jumpTime));
 					this.transform.position = risingPosition;
 				} else {
-					float fallingHeight;
-					fallingHeight = Mathf.Lerp(this.normHeight + this.jumpheight, this.normHeight, ((Time.time - this.timerForJumps) / this.jumpTime));
 					var fallingPosition = this.transform.position;
-					fallingPosition.y = fallingHeight;
+					fallingPosition.y = Mathf.Lerp(this.normHeight + this.jumpheight, this.normHeight, ((Time.time - this.timerForJumps) / this.jumpTime));
 					this.transform.position = fallingPosition;
 				}
 			}
@@ -158,12 +149,12 @@ public class Coin : MonoBehaviour {
 	}
 	
 	private bool isTooFarAway () {
-		return (((Game.instance.Player.transform.position.z + Coin.far) < this.transform.position.z));
+		return Game.instance.Player.transform.position.z + Coin.far < this.transform.position.z;
 	}
 		
 	
 	private bool isLongGone () {
-		return (((Game.instance.Player.transform.position.z - this.longGone) > this.transform.position.z));
+		return Game.instance.Player.transform.position.z - this.longGone > this.transform.position.z;
 	}
 		
 	

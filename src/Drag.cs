@@ -24,14 +24,11 @@ public class Drag : MonoBehaviour {
 	/// </summary>
 	public virtual void Update () {
 		if(Game.instance.isDriving() || Game.instance.isRolling()) {
-			var targetZ = this.parent.position.z - this.difference.z;
 			var position = this.transform.position;
-			position.z = targetZ;
+			position.z = this.parent.position.z - this.difference.z;
 			this.transform.position = position;
-			int stoppedSpeed;
-			stoppedSpeed = 0;
 			var velocity = this.rigidbody.velocity;
-			velocity.z = stoppedSpeed;
+			velocity.z = 0;
 			this.rigidbody.velocity = velocity;
 		}
 	}
