@@ -28,7 +28,7 @@ public class FingerManager :  UnityEngine.MonoBehaviour
             // With several fingers down, the last touch in the array decides a button's image and
             // steering for this frame.
             UnityEngine.Touch[] touches = UnityEngine.Input.touches;
-            int count = (touches).Length;
+            int count = touches.Length;
             while (index < count)
             {
                 // The else pairs with the phase check, so a touch outside the button changes
@@ -86,12 +86,12 @@ public class FingerManager :  UnityEngine.MonoBehaviour
         {
             // Resetting hasStarted here makes the next driving or rolling frame restore both
             // textures.
-            if ((this.left.texture != null))
+            if (this.left.texture != null)
             {
                 this.hasStarted = false;
                 this.left.texture = null;
             }
-            if ((this.right.texture != null))
+            if (this.right.texture != null)
             {
                 this.hasStarted = false;
                 this.right.texture = null;
