@@ -10,7 +10,7 @@ public class launchOnCollision : MonoBehaviour
 {
     public Vector3 force;
 
-    private object hasLaunched;
+    private bool hasLaunched;
 
     public Transform top;
 
@@ -25,7 +25,7 @@ public class launchOnCollision : MonoBehaviour
 
     public virtual void Update()
     {
-        if (!Boo.Lang.Runtime.RuntimeServices.ToBool(this.hasLaunched) && Game.instance.isCrashed())
+        if (!this.hasLaunched && Game.instance.isCrashed())
         {
             // Layer 13 is set on the top transform's object before the push; the launch runs only
             // once, so this never repeats.
