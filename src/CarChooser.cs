@@ -72,7 +72,7 @@ public class CarChooser : MonoBehaviour {
 		this.CurrentCarModel.name = "model";
 		// Locked cars are shown in blackMaterial.
 		if(this.isUnlocked() == 0) {
-			(((CarModel) this.CurrentCarModel.GetComponent(typeof(CarModel)))).setMaterial(this.blackMaterial);
+			((CarModel) this.CurrentCarModel.GetComponent(typeof(CarModel))).setMaterial(this.blackMaterial);
 		}
 	}
 	
